@@ -1,16 +1,11 @@
-using Garretor.Dispenser.Core.Results;
 using Garretor.Windows;
 using Garretor.Windows.Forms;
-using Garretor.Dispenser.UI.UserControls.Users;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Garretor.Dispenser.Alarms.Statistics;
 using Garretor.Dispenser.Managers.Alarms;
 using Garretor.Internationalization;
-using Garretor.Dispenser.Core.WinForm.DataGridViewExtensions;
-using Garretor.Dispenser.Core.WinForm;
 
 namespace Garretor.Dispenser.UI.UserControls.Alarms
 {

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Garretor.Dispenser.Alarms.WinForm.Resources;
 using Garretor.Dispenser.Managers.Alarms;
 using Garretor.Dispenser.Managers.Settings;
-using Garretor.Dispenser.User;
 using Garretor.Extensions.Windows.Forms;
 using Garretor.Repositories;
 using Garretor.User;

@@ -14,7 +14,6 @@ using Garretor.Dispenser.Extensions;
 using Garretor.Dispenser.Managers;
 using Garretor.Dispenser.Managers.Alarms;
 using Garretor.Dispenser.UI;
-using Garretor.Dispenser.UI.UserControls;
 using Garretor.User;
 using Garretor.Windows;
 using Garretor.Windows.Forms;

@@ -1,0 +1,8 @@
+namespace Garretor.Dispenser
+{
+    public enum EManagerType
+    {
+        AlarmManager,
+        DictionaryManager
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Garretor.Dispenser.UI.Forms.Alarms
+{
+    public class FrmAlarmRealtime : Form
+    {
+    }
+}
