@@ -1,0 +1,68 @@
+using Garretor.Dispenser;
+using Garretor.Dispenser.Entities;
+using Garretor.Dispenser.Entities.Alarms;
+using Garretor.Dispenser.Managers;
+using Garretor.Dispenser.Managers.Alarms;
+using Garretor.Dispenser.Managers.Settings;
+using Garretor.Repositories;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Garretor.Dispenser.Alarms.Tests
+{
+    /// <summary>
+    /// Managers over a new SQLite file, registered in GlobalManager the way the start does it.
+    /// </summary>
+    public class TestEnvironment
+    {
+        public string DatabaseFile { get; }
+        public AlarmManager AlarmManager { get; }
+        public DictionaryManager DictionaryManager { get; }
+
+        public TestEnvironment(bool showAlarmDialog = false)
+        {
+            DatabaseFile = Path.Combine(Path.GetTempPath(), $"alarms-{Guid.NewGuid():N}.db");
+            var repository = new SQLiteRepository($"Data Source={DatabaseFile}");
+            DictionaryManager = new DictionaryManager(repository);
+            AlarmManager = new AlarmManager(repository, new AlarmConfig { ShowAlarmDialog = showAlarmDialog });
+            GlobalManager.Instance.Register(nameof(EManagerType.DictionaryManager), DictionaryManager);
+            GlobalManager.Instance.Register(nameof(EManagerType.AlarmManager), AlarmManager);
+        }
+
+        /// <summary>
+        /// Adds alarm types (key, name) and reloads them in the alarm manager.
+        /// </summary>
+        public TestEnvironment WithAlarmTypes(params (string Key, string Name)[] types)
+        {
+            var list = new List<DictionaryEntity>();
+            foreach (var (key, name) in types)
+            {
+                list.Add(new DictionaryEntity { Type = "AlarmType", Key = key, Value = name });
+            }
+            DictionaryManager.Add(list).GetAwaiter().GetResult();
+            AlarmManager.OnAlarmTypeChanged();
+            return this;
+        }
+
+        public AlarmEntity AddAlarm(byte type, int program, int sub, byte level = 1, string title = null, string category = null)
+        {
+            var alarm = new AlarmEntity
+            {
+                Type = type, PorgramNum = program, SubIndex = sub, ALCD = level,
+                TitleCN = title ?? $"报警{type}-{program}-{sub}", TitleEN = title ?? $"Alarm {type}-{program}-{sub}",
+                Category = category
+            };
+            AlarmManager.SaveAlarms(new List<AlarmEntity> { alarm }).GetAwaiter().GetResult();
+            return alarm;
+        }
+
+        public static AlarmAddress Address(byte type, int program, int sub)
+        {
+            return new AlarmAddress { Type = type, PorgramNum = program, SubIndex = sub };
+        }
+    }
+}
