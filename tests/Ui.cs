@@ -35,6 +35,11 @@ namespace Garretor.Dispenser.Alarms.Tests
         public static T Run<T>(Func<T> func) => (T)Host.Invoke(func);
 
         /// <summary>
+        /// Posts without waiting, for clicks that open a modal dialog.
+        /// </summary>
+        public static void Post(Action action) => Host.BeginInvoke(action);
+
+        /// <summary>
         /// Waits until the condition, read on the UI thread, holds.
         /// </summary>
         public static void WaitUntil(Func<bool> condition, int timeoutMs = 10000)
