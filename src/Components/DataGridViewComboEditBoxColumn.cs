@@ -59,6 +59,7 @@ namespace Garretor.Dispenser.UI.UserControls.Components
                     DataGridViewComboBoxColumn ComboBox =
                         ((DataGridViewComboBoxColumn)dataGridView.Columns[dataGridView.CurrentCell.ColumnIndex]);
                     comboBox.Items.Add(obj);
+                    ComboBox.Items.Add(obj);
                     dataGridView.CurrentCell.Value = obj;
                 }
             }
