@@ -57,6 +57,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         private Button btnExport;
         private Button btnDelete;
         private Button btnSearch;
+        private Button btnAdd;
         private TextBox txtSearch;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
@@ -95,6 +96,13 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             dvData.AutoGenerateColumns = false;
             bindingSource.DataSource = listResult;
             dvData.DataSource = bindingSource;
+
+            // Mono 的 DataGridView 绑定数据源时，在表格自带的新行输入会一次新增两行并抛出异常，
+            // 所以关闭自带新行，由"新增"按钮在表尾加一行（SN 为 0，没有 CreationTime）
+            dvData.AllowUserToAddRows = false;
+            btnAdd = new Button() { Name = "btnAdd", Location = new Point(720, 5), Size = new Size(90, 30), UseVisualStyleBackColor = true };
+            btnAdd.Click += (s, e) => bindingSource.CurrencyManager.AddNew();
+            pnlHeader.Controls.Add(btnAdd);
         }
 
         private void dvDataError(object sender, DataGridViewDataErrorEventArgs e)
@@ -169,6 +177,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                                 }
                             }
                         }
+                        // Only the listed rows stay in listDbResult, in the same order, so that
+                        // SaveCurrentTable pairs listResult[i] with listDbResult[i] under a search.
+                        listDbResult = listDbResult.Where(x => listResult.Any(r => r.Id == x.Id)).ToList();
                     }
                     // The list is rebuilt on a worker thread, but the binding is reset through
                     // Invoke so the grid repaints on the UI thread.
@@ -271,7 +282,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                     // Comparing pairs from i+1 onward checks each pair once. For n rows that is
                     // n(n-1)/2 comparisons, for example 45 for 10 rows.
-                    if (dat.Key.Equals(dat2.Key) || dat.Key.Trim().Equals(dat2.Key.Trim()))
+                    if (dat.Key.Equals(dat2.Key) || dat.Key.Trim().Equals(dat2.Key?.Trim()))
                     {
                         this.ShowMsg(string.Format(AlarmResources.StrAlarmTypeEdit_CheckErrKey.Replace("\\r\\n", "\r\n"), strTip),
                             AlarmResources.StrAlarmTypeEdit_SaveTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -279,7 +290,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                         break;
                     }
 
-                    if (dat.Value.Equals(dat2.Value) || dat.Value.Trim().Equals(dat2.Value.Trim()))
+                    if (dat.Value.Equals(dat2.Value) || dat.Value.Trim().Equals(dat2.Value?.Trim()))
                     {
                         this.ShowMsg(string.Format(AlarmResources.StrAlarmTypeEdit_CheckErrKey4.Replace("\\r\\n", "\r\n"), strTip),
                             AlarmResources.StrAlarmTypeEdit_SaveTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -326,11 +337,11 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     }
                     else
                     {
-                        // Rows with a CreationTime came from the database, and LoadDataAsync only
-                        // copies listDbResult into listResult one-to-one when the search box is
-                        // empty, so listResult[i] pairs with listDbResult[i] only when nothing is
-                        // filtered and no row is added above the loaded rows. New rows without
-                        // CreationTime sit at the end of the grid and do not shift the pairing.
+                        // Rows with a CreationTime came from the database, and LoadDataAsync keeps
+                        // in listDbResult just the listed rows in the same order, so listResult[i]
+                        // pairs with listDbResult[i] even when the search box narrows the list.
+                        // New rows without CreationTime sit at the end of the grid and do not
+                        // shift the pairing.
                         if (dat.Key != listDbResult[i].Key || dat.Value != listDbResult[i].Value)
                         {
                             // A key change is refused if the old key still appears as the Type of
@@ -786,6 +797,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 this.btnSave.Invoke(() =>
                 {
                     this.btnSave.Enabled = isEnable;
+                    this.btnAdd.Enabled = isEnable;
                 });
                 this.btnDelete.Invoke(() =>
                 {
