@@ -461,7 +461,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                      List<AlarmLogModel> tmpList = dataList.Select((m, i) => new AlarmLogModel
                      {
-                         RowNum = _pageModel.PreviousCount + i,//行号
+                         RowNum = 1 + i,//行号
                          PorgramNum = m.PorgramNum,
                          Type = dicAlarmType[m.Type],
                          SubIndex = m.SubIndex,
