@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,6 +16,8 @@ namespace Garretor.Dispenser.Alarms.Tests
 
         static Ui()
         {
+            // Mono's file dialogs open on the desktop folder and stop with a message box where it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var ready = new ManualResetEventSlim();
             Form host = null;
             var thread = new Thread(() =>
