@@ -5,7 +5,6 @@ using Garretor.Dispenser.Managers.Alarms;
 using Garretor.Internationalization;
 using Garretor.Logging;
 using Garretor.User;
-using Garretor.User.Enums;
 using Garretor.Windows;
 using Garretor.Windows.Forms;
 using Microsoft.Extensions.Logging;
@@ -93,12 +92,14 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             }
         }
 
+        private static bool IsChinese => GlobalInternationalizationManager.Language.GetCurrentLanguage().ToDesignedCultureInfoName() == "zh-CN";
+
         /// <summary>
         /// 报警查询按 "UcAlarmEdit"/"Title{Id}"、"Describe{Id}" 读取当前语言的标题和描述
         /// </summary>
         private void CreateAllLocalString(List<AlarmEntity> alarms)
         {
-            bool isChinese = GlobalInternationalizationManager.Language.GetCurrentLanguage().ToDesignedCultureInfoName() == "zh-CN";
+            bool isChinese = IsChinese;
             List<string[]> strings = new List<string[]>();
             foreach (var alarm in alarms)
             {
@@ -143,7 +144,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             {
                 return;
             }
-            var title = GlobalInternationalizationManager.Language.GetCurrentLanguage().ToDesignedCultureInfoName() == "zh-CN" ? alarm.TitleCN : alarm.TitleEN;
+            var title = IsChinese ? alarm.TitleCN : alarm.TitleEN;
             if (this.ShowMsg(string.Format(AlarmResources.StrAlarmEdit_DeleteConfirm, title), AlarmResources.StrAlarmEdit_Tips,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
@@ -272,15 +273,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             bool isUsable = false;
             if (!_alarmManager.IsReadOnlyMode && _userManager.CurrentUserInfo != null)
             {
-                switch (_userManager.CurrentUserInfo.Role)
-                {
-                    case RoleType.RegionAdministrator:
-                    case RoleType.CityAdministrator:
-                    case RoleType.CompanyAdministrator:
-                    case RoleType.SystemAdministrator:
-                        isUsable = true;
-                        break;
-                }
+                isUsable = UcAlarmTypeEdit.GetEditAuthorityByRole(_userManager.CurrentUserInfo.Role);
             }
             ControlExtensions.Invoke(this, () =>
             {

@@ -820,7 +820,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             }
         }
 
-        private bool GetEditAuthorityByRole(RoleType role)
+        internal static bool GetEditAuthorityByRole(RoleType role)
         {
             bool isUsable = false;
             RoleType roleType = role;
