@@ -35,7 +35,9 @@ namespace Garretor.Dispenser
             GlobalInternationalizationManager.Language.SetCurrentLanguage(language);
 
             var databaseFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settings["DatabaseFile"] ?? "alarms.db");
-            var repository = new SQLiteRepository($"Data Source={databaseFile}");
+            var connectionString = $"Data Source={databaseFile}";
+            var repository = new SQLiteRepository(connectionString);
+            GlobalInternationalizationManager.Language.UseDatabase(connectionString);
             var alarmManager = new AlarmManager(repository, new AlarmConfig
             {
                 ShowAlarmDialog = !bool.TryParse(settings["ShowAlarmDialog"], out bool showAlarmDialog) || showAlarmDialog

@@ -164,7 +164,7 @@ namespace Garretor.Dispenser.Alarms.Tests
         public void DeleteAllNeedsARoleFromDebugEngineerThenDeletesEveryLog()
         {
             var env = Env();
-            Log(env, 1);
+            for (int i = 0; i < 21; i++) Log(env, i);
             Log(env, -600);
             using (var s = new Screen())
             {
@@ -180,9 +180,12 @@ namespace Garretor.Dispenser.Alarms.Tests
 
                 SignIn(RoleType.DebugEngineer);
                 Ui.WaitUntil(() => delete.Enabled);
+                s.Load("BtnNext");
                 s.Post("BtnDeleteAll");
                 Assert.Equal("删除全部: " + AlarmResources.StrAlarmHis_DeleteAll, Answer(DialogResult.Yes));
-                Ui.WaitUntil(() => s.Get<Label>("LblInfo").Text == "第 1/1 页，共 0 条");
+                // Reloaded from the first page: no page 2 of 1, every pager button off.
+                Ui.WaitUntil(() => s.Get<Label>("LblInfo").Text == "第 1/1 页，共 0 条"
+                    && new[] { "BtnFirst", "BtnPrevious", "BtnNext", "BtnLast" }.All(b => !s.Get<Button>(b).Enabled));
                 Assert.Equal(0, env.AlarmManager.GetListAndCountAsync(null, null, 1, 10).Result.Item2);
                 GlobalUserManager.Instance.Logout();
             }

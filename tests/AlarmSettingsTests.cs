@@ -32,11 +32,8 @@ namespace Garretor.Dispenser.Alarms.Tests
             CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
         }
 
-        // Local strings live in one process-wide store.
         public void Dispose()
         {
-            Language.Delete("AlarmType");
-            Language.Delete("UcAlarmEdit");
             CultureInfo.CurrentUICulture = _culture;
         }
 

@@ -4,6 +4,7 @@ using Garretor.Dispenser.Entities.Alarms;
 using Garretor.Dispenser.Managers;
 using Garretor.Dispenser.Managers.Alarms;
 using Garretor.Dispenser.Managers.Settings;
+using Garretor.Internationalization;
 using Garretor.Repositories;
 using System;
 using System.Collections.Generic;
@@ -27,6 +28,8 @@ namespace Garretor.Dispenser.Alarms.Tests
         {
             DatabaseFile = Path.Combine(Path.GetTempPath(), $"alarms-{Guid.NewGuid():N}.db");
             var repository = new SQLiteRepository($"Data Source={DatabaseFile}");
+            // Local strings are kept in the database, so each environment starts with none, as a new program does.
+            GlobalInternationalizationManager.Language.UseDatabase($"Data Source={DatabaseFile}");
             DictionaryManager = new DictionaryManager(repository);
             AlarmManager = new AlarmManager(repository, new AlarmConfig { ShowAlarmDialog = showAlarmDialog });
             GlobalManager.Instance.Register(nameof(EManagerType.DictionaryManager), DictionaryManager);

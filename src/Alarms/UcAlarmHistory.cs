@@ -554,8 +554,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     try
                     {
                         // All stored alarm logs are deleted, not just those matching the current
-                        // filter; the list is then reloaded with the same filters.
+                        // filter; the list is then reloaded from the first page with the same filters.
                         await _alarmManager.DeleteAllAlarmLogs();
+                        _pageModel.PageIndex = 1;
                         await LoadDataListAsync();
                     }
                     catch (Exception ex)

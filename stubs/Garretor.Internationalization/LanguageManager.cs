@@ -1,18 +1,17 @@
-// Stand-in for the maker's internationalization library: current language and an in-memory store of local strings.
+// Stand-in for the maker's internationalization library: current language and a store of local strings,
+// kept per language in the table LocalString of a SQLite file, so that they are still there at the next start.
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using Key = System.ValueTuple<string, string, string>;
+using Garretor.Repositories;
+using Microsoft.Data.Sqlite;
 
 namespace Garretor.Internationalization
 {
     public class LanguageManager
     {
         private readonly object _sync = new object();
-        // language -> (module, group, name) -> value
-        private readonly Dictionary<string, Dictionary<Key, string>> _strings =
-            new Dictionary<string, Dictionary<Key, string>>(StringComparer.OrdinalIgnoreCase);
         private string _language = "zh-CN";
+        private string _connectionString;
 
         public event EventHandler<string> OnLanguageChanged;
 
@@ -38,6 +37,17 @@ namespace Garretor.Internationalization
             OnLanguageChanged?.Invoke(this, name);
         }
 
+        /// <summary>
+        /// The SQLite file that keeps the local strings (the program's database).
+        /// </summary>
+        public void UseDatabase(string connectionString)
+        {
+            lock (_sync)
+            {
+                _connectionString = connectionString;
+            }
+        }
+
         public bool SetBatch(List<string[]> strings)
         {
             if (strings == null)
@@ -51,53 +61,65 @@ namespace Garretor.Internationalization
                     return false;
                 }
             }
-            lock (_sync)
+            string language = GetCurrentLanguage();
+            return Use(command =>
             {
-                if (!_strings.TryGetValue(_language, out Dictionary<Key, string> table))
+                using (SqliteTransaction transaction = command.Connection.BeginTransaction())
                 {
-                    table = new Dictionary<Key, string>();
-                    _strings[_language] = table;
+                    command.Transaction = transaction;
+                    command.CommandText = "INSERT OR REPLACE INTO LocalString (Language, Module, \"Group\", Name, Value) "
+                        + "VALUES ($language, $module, $group, $name, $value)";
+                    foreach (string[] entry in strings)
+                    {
+                        command.Parameters.Clear();
+                        command.Parameters.AddWithValue("$language", language);
+                        command.Parameters.AddWithValue("$module", entry[0] ?? string.Empty);
+                        command.Parameters.AddWithValue("$group", entry[1] ?? string.Empty);
+                        command.Parameters.AddWithValue("$name", entry[2] ?? string.Empty);
+                        command.Parameters.AddWithValue("$value", (object)entry[3] ?? DBNull.Value);
+                        command.ExecuteNonQuery();
+                    }
+                    transaction.Commit();
                 }
-                foreach (string[] entry in strings)
-                {
-                    table[(entry[0] ?? string.Empty, entry[1] ?? string.Empty, entry[2] ?? string.Empty)] = entry[3];
-                }
-            }
-            return true;
+                return true;
+            });
         }
 
         public string GetString(string group, string name, string defaultValue)
         {
-            group = group ?? string.Empty;
-            name = name ?? string.Empty;
-            lock (_sync)
+            object value = Use(command =>
             {
-                if (_strings.TryGetValue(_language, out Dictionary<Key, string> table))
-                {
-                    foreach (KeyValuePair<Key, string> pair in table)
-                    {
-                        if (pair.Key.Item2 == group && pair.Key.Item3 == name)
-                        {
-                            return pair.Value;
-                        }
-                    }
-                }
-            }
-            return defaultValue;
+                command.CommandText = "SELECT Value FROM LocalString WHERE Language = $language AND \"Group\" = $group AND Name = $name LIMIT 1";
+                command.Parameters.AddWithValue("$language", GetCurrentLanguage());
+                command.Parameters.AddWithValue("$group", group ?? string.Empty);
+                command.Parameters.AddWithValue("$name", name ?? string.Empty);
+                return command.ExecuteScalar();
+            });
+            return value == null ? defaultValue : value as string;
         }
 
         public void Delete(string group, string name = null)
         {
-            group = group ?? string.Empty;
-            lock (_sync)
+            Use(command =>
             {
-                foreach (Dictionary<Key, string> table in _strings.Values)
+                command.CommandText = "DELETE FROM LocalString WHERE \"Group\" = $group AND ($name IS NULL OR Name = $name)";
+                command.Parameters.AddWithValue("$group", group ?? string.Empty);
+                command.Parameters.AddWithValue("$name", (object)name ?? DBNull.Value);
+                return command.ExecuteNonQuery();
+            });
+        }
+
+        private T Use<T>(Func<SqliteCommand, T> action)
+        {
+            lock (SqliteTable.Sync)
+            {
+                using (SqliteConnection connection = SqliteTable.Open(_connectionString))
+                using (SqliteCommand command = connection.CreateCommand())
                 {
-                    List<Key> keys = table.Keys.Where(k => k.Item2 == group && (name == null || k.Item3 == name)).ToList();
-                    foreach (Key key in keys)
-                    {
-                        table.Remove(key);
-                    }
+                    command.CommandText = "CREATE TABLE IF NOT EXISTS LocalString (Language TEXT, Module TEXT, \"Group\" TEXT, "
+                        + "Name TEXT, Value TEXT, PRIMARY KEY (Language, Module, \"Group\", Name))";
+                    command.ExecuteNonQuery();
+                    return action(command);
                 }
             }
         }
