@@ -257,8 +257,12 @@ namespace Garretor.Dispenser.Alarms.Tests
             Ui.Run(() => Get<TextBox>(edit, "txtSearch").Text = "气");
             Click(edit, "btnSearch");
             Ui.WaitUntil(() => grid.Rows.Count == 1);
+            var resets = 0;
+            Ui.Run(() => ((IBindingList)grid.DataSource).ListChanged += (s, e) => resets += e.ListChangedType == ListChangedType.Reset ? 1 : 0);
             Click(edit, "btnSave");
             Assert.Contains("保存成功", Answer());
+            // Save reloads the list afterwards; a search before that reload ends would fill the list twice at once.
+            Ui.WaitUntil(() => resets > 0);
             Ui.Run(() => Get<TextBox>(edit, "txtSearch").Text = "");
             Click(edit, "btnSearch");
             Ui.WaitUntil(() => grid.Rows.Count == 2);
