@@ -96,6 +96,15 @@ namespace Garretor.Dispenser.Alarms.Tests
             });
         }
 
+        // Each button of the type editor reloads the list after its action; the next click waits for that
+        // reload, as two loads at once fill the one list twice.
+        private static Func<bool> Reloaded(DataGridView grid)
+        {
+            var resets = 0;
+            Ui.Run(() => ((IBindingList)grid.DataSource).ListChanged += (s, e) => resets += e.ListChangedType == ListChangedType.Reset ? 1 : 0);
+            return () => resets > 0;
+        }
+
         private static string TempXlsx() => Path.Combine(Path.GetTempPath(), $"alarms-{Guid.NewGuid():N}.xlsx");
 
         private static string TypeFile(params (string Key, string Name)[] types)
@@ -257,12 +266,10 @@ namespace Garretor.Dispenser.Alarms.Tests
             Ui.Run(() => Get<TextBox>(edit, "txtSearch").Text = "气");
             Click(edit, "btnSearch");
             Ui.WaitUntil(() => grid.Rows.Count == 1);
-            var resets = 0;
-            Ui.Run(() => ((IBindingList)grid.DataSource).ListChanged += (s, e) => resets += e.ListChangedType == ListChangedType.Reset ? 1 : 0);
+            var reloaded = Reloaded(grid);
             Click(edit, "btnSave");
             Assert.Contains("保存成功", Answer());
-            // Save reloads the list afterwards; a search before that reload ends would fill the list twice at once.
-            Ui.WaitUntil(() => resets > 0);
+            Ui.WaitUntil(reloaded);
             Ui.Run(() => Get<TextBox>(edit, "txtSearch").Text = "");
             Click(edit, "btnSearch");
             Ui.WaitUntil(() => grid.Rows.Count == 2);
@@ -281,8 +288,10 @@ namespace Garretor.Dispenser.Alarms.Tests
             var (edit, grid) = Show<UcAlarmTypeEdit>(2);
 
             Ui.Run(() => grid.CurrentCell = grid.Rows[0].Cells["colValue"]);
+            var reloaded = Reloaded(grid);
             Click(edit, "btnDelete");
             Assert.Contains("不能删除", Answer());
+            Ui.WaitUntil(reloaded);
             Ui.Run(() => grid.CurrentCell = grid.Rows[1].Cells["colValue"]);
             Click(edit, "btnDelete");
             Assert.Contains("气路", Answer(DialogResult.Yes));
