@@ -27,9 +27,10 @@ namespace Garretor.Dispenser.Alarms.Tests
         public TestEnvironment(bool showAlarmDialog = false)
         {
             DatabaseFile = Path.Combine(Path.GetTempPath(), $"alarms-{Guid.NewGuid():N}.db");
-            var repository = new SQLiteRepository($"Data Source={DatabaseFile}");
+            var connectionString = $"Data Source={DatabaseFile}";
+            var repository = new SQLiteRepository(connectionString);
             // Local strings are kept in the database, so each environment starts with none, as a new program does.
-            GlobalInternationalizationManager.Language.UseDatabase($"Data Source={DatabaseFile}");
+            GlobalInternationalizationManager.Language.UseDatabase(connectionString);
             DictionaryManager = new DictionaryManager(repository);
             AlarmManager = new AlarmManager(repository, new AlarmConfig { ShowAlarmDialog = showAlarmDialog });
             GlobalManager.Instance.Register(nameof(EManagerType.DictionaryManager), DictionaryManager);

@@ -38,13 +38,19 @@ namespace Garretor.Internationalization
         }
 
         /// <summary>
-        /// The SQLite file that keeps the local strings (the program's database).
+        /// The SQLite file that keeps the local strings (the program's database); creates their table there.
         /// </summary>
         public void UseDatabase(string connectionString)
         {
-            lock (_sync)
+            lock (SqliteTable.Sync)
             {
                 _connectionString = connectionString;
+                Use(command =>
+                {
+                    command.CommandText = "CREATE TABLE IF NOT EXISTS LocalString (Language TEXT, Module TEXT, \"Group\" TEXT, "
+                        + "Name TEXT, Value TEXT, PRIMARY KEY (Language, Module, \"Group\", Name))";
+                    return command.ExecuteNonQuery();
+                });
             }
         }
 
@@ -116,9 +122,6 @@ namespace Garretor.Internationalization
                 using (SqliteConnection connection = SqliteTable.Open(_connectionString))
                 using (SqliteCommand command = connection.CreateCommand())
                 {
-                    command.CommandText = "CREATE TABLE IF NOT EXISTS LocalString (Language TEXT, Module TEXT, \"Group\" TEXT, "
-                        + "Name TEXT, Value TEXT, PRIMARY KEY (Language, Module, \"Group\", Name))";
-                    command.ExecuteNonQuery();
                     return action(command);
                 }
             }
