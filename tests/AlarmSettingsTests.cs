@@ -97,7 +97,7 @@ namespace Garretor.Dispenser.Alarms.Tests
         }
 
         // Each button of the type editor reloads the list after its action; the next click waits for that
-        // reload, as two loads at once fill the one list twice.
+        // reload, so that it acts on the reloaded rows.
         private static Func<bool> Reloaded(DataGridView grid)
         {
             var resets = 0;

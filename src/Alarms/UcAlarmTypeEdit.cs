@@ -142,12 +142,14 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 if (this.IsHandleCreated && !this.IsDisposed)
                 {
                     listDbResult = await _dictionaryManager.Get("AlarmType");
-                    listResult.Clear();
+                    // The rows are built here, off the UI thread, and put into the bound list on
+                    // the UI thread below, as the grid reads that list whenever it repaints.
+                    var rows = new List<DictionaryEntityEx>();
                     if (listDbResult != null)
                     {
                         // Sorting uses byte.Parse, so a stored key outside 0..255, or one that is
                         // not a number, throws. The catch below then logs it and the grid keeps
-                        // the cleared list.
+                        // the rows it had.
                         listDbResult = listDbResult.OrderBy(x => byte.Parse(x.Key)).ToList();
 
                         for (int i = 0; i < listDbResult.Count; i++)
@@ -165,26 +167,26 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                             // pass, so SN is a display position, not an identity.
                             if (string.IsNullOrEmpty(txtSearch.Text))
                             {
-                                tmp2.SN = listResult.Count + 1;
-                                listResult.Add(tmp2);
+                                tmp2.SN = rows.Count + 1;
+                                rows.Add(tmp2);
                             }
                             else
                             {
                                 if (tmp2.Value.IndexOf(txtSearch.Text) != -1)
                                 {
-                                    tmp2.SN = listResult.Count + 1;
-                                    listResult.Add(tmp2);
+                                    tmp2.SN = rows.Count + 1;
+                                    rows.Add(tmp2);
                                 }
                             }
                         }
                         // Only the listed rows stay in listDbResult, in the same order, so that
                         // SaveCurrentTable pairs listResult[i] with listDbResult[i] under a search.
-                        listDbResult = listDbResult.Where(x => listResult.Any(r => r.Id == x.Id)).ToList();
+                        listDbResult = listDbResult.Where(x => rows.Any(r => r.Id == x.Id)).ToList();
                     }
-                    // The list is rebuilt on a worker thread, but the binding is reset through
-                    // Invoke so the grid repaints on the UI thread.
                     this.Invoke(() =>
                     {
+                        listResult.Clear();
+                        listResult.AddRange(rows);
                         bindingSource.ResetBindings(false);
                     });
                 }
