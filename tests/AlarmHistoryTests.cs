@@ -261,6 +261,9 @@ namespace Garretor.Dispenser.Alarms.Tests
                 env.DictionaryManager.Add(new List<DictionaryEntity> { new DictionaryEntity { Type = "AlarmType", Key = "3", Value = "真空" } }).Wait();
                 Ui.Run(() => env.AlarmManager.OnAlarmTypeChanged());
                 Assert.Equal("真空", s.Keys("CbbAlarmType")[3]);
+
+                s.Dispose();
+                Assert.Equal(0, env.Callbacks());
             }
         }
 

@@ -337,6 +337,9 @@ namespace Garretor.Dispenser.Alarms.Tests
             AnswerFileDialog(TypeFile(("1", "甲"), ("2", "乙"), ("2", "丙")));
             Assert.Contains("第3行", Answer());
             Click(edit, "btnImport");
+            AnswerFileDialog(TypeFile(("1", "甲"), ("300", "乙")));
+            Assert.Contains("300 必须是 0～255 的整数！\r\n行号：2", Answer());
+            Click(edit, "btnImport");
             AnswerFileDialog(TypeFile());
             Assert.Contains(AlarmResources.StrImportExpMsg_ErrStop, Answer());
 

@@ -90,6 +90,7 @@ namespace Garretor.Dispenser.Alarms.Tests
                 Ui.Run(() => GlobalInternationalizationManager.Language.SetCurrentLanguage("zh-CN"));
                 Ui.Run(() => form.Close());
             }
+            Assert.Equal(0, env.Callbacks());
         }
 
         [Fact]
@@ -185,6 +186,7 @@ namespace Garretor.Dispenser.Alarms.Tests
             {
                 Ui.Run(() => form.Close());
             }
+            Assert.Equal(0, env.Callbacks());
         }
     }
 }

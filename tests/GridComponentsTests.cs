@@ -82,7 +82,12 @@ namespace Garretor.Dispenser.Alarms.Tests
         public void FiltersOfColumnsCombineAllDropsOneAndResetShowsEveryRow()
         {
             var grid = Grid(_function);
-            Ui.Run(() => _function.GridViewHeaderFilter(grid));
+            // No current cell, as before the grid is shown.
+            Assert.Equal("3", Ui.Run(() =>
+            {
+                grid.CurrentCell = null;
+                return _function.GridViewHeaderFilter(grid);
+            }));
 
             Choose(grid, 1, "1");
             Choose(grid, 0, "Pump");

@@ -9,6 +9,8 @@ using Garretor.Repositories;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -63,6 +65,12 @@ namespace Garretor.Dispenser.Alarms.Tests
             AlarmManager.SaveAlarms(new List<AlarmEntity> { alarm }).GetAwaiter().GetResult();
             return alarm;
         }
+
+        /// <summary>
+        /// The update, delete and import callbacks that the alarm manager holds; a closed screen leaves none.
+        /// </summary>
+        public int Callbacks() => new[] { "_updatedCallbacks", "_deletedCallbacks", "_importedCallbacks" }
+            .Sum(name => ((List<Action>)typeof(AlarmManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AlarmManager)).Count);
 
         public static AlarmAddress Address(byte type, int program, int sub)
         {

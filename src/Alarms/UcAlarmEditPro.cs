@@ -91,19 +91,16 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         /// </summary>
         private void UserControl_Disposed(object sender, EventArgs e)
         {
-            // In design mode the Load handler does not subscribe, so there is nothing to remove.
-            if( !DesignMode )
+            // The Load handler subscribes in design mode too, so the handler is removed in every mode.
+            try
             {
-                try
-                {
-                    // Removing the handler keeps the global language manager from holding this
-                    // control alive after disposal.
-                    GlobalInternationalizationManager.Language.OnLanguageChanged -= OnLanguageChanged;
-                }
-                catch( Exception )
-                {
-                    // 購読解除失敗は無視析します
-                }
+                // Removing the handler keeps the global language manager from holding this
+                // control alive after disposal.
+                GlobalInternationalizationManager.Language.OnLanguageChanged -= OnLanguageChanged;
+            }
+            catch( Exception )
+            {
+                // 購読解除失敗は無視析します
             }
         }
 

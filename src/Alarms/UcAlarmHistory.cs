@@ -56,10 +56,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
             // Read-only mode changes can disable or enable delete and export at any time while the
             // screen is alive.
-            _alarmManager.OnReadOnlyModeChanged += (isReadOnly) =>
-            {
-                SetButtonStatus();
-            };
+            _alarmManager.OnReadOnlyModeChanged += OnReadOnlyModeChanged;
 
             this.VisibleChanged += (s, e) =>
               {
@@ -91,6 +88,14 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 try
                 {
                     GlobalInternationalizationManager.Language.OnLanguageChanged -= OnLanguageChanged;
+                    // The managers live on, so every handler they hold is removed with the screen.
+                    _alarmManager.OnReadOnlyModeChanged -= OnReadOnlyModeChanged;
+                    _alarmManager.AlarmTypeChanged -= WhenAlarmTypeChanged;
+                    _alarmManager.UnsubscribeAlarmEntryUpdated(RefreshData);
+                    _alarmManager.UnsubscribeAlarmEntryDeleted(RefreshData);
+                    _alarmManager.UnsubscribeAlarmEntryImported(RefreshData);
+                    _userManager.OnUserLoginChanged -= OnUserChange;
+                    _userManager.OnUserLogoutChanged -= OnUserChange;
                 }
                 catch { }
             }
@@ -157,18 +162,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     // Updates, deletes and imports made elsewhere reload the current page; the
                     // callbacks may come from other threads, so the reload is posted to the UI
                     // thread.
-                    _alarmManager.SubscribeAlarmEntryUpdated(() =>
-                    {
-                        this.BeginInvoke(async () => await LoadDataListAsync());
-                    });
-                    _alarmManager.SubscribeAlarmEntryDeleted(() =>
-                    {
-                        this.BeginInvoke(async () => await LoadDataListAsync());
-                    });
-                    _alarmManager.SubscribeAlarmEntryImported(() =>
-                    {
-                        this.BeginInvoke(async () => await LoadDataListAsync());
-                    });
+                    _alarmManager.SubscribeAlarmEntryUpdated(RefreshData);
+                    _alarmManager.SubscribeAlarmEntryDeleted(RefreshData);
+                    _alarmManager.SubscribeAlarmEntryImported(RefreshData);
 
                     // EM_SETCUEBANNER shows grey hint text in the empty filter box; it needs the
                     // handle, which exists by the time Load runs.
@@ -189,6 +185,13 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         {
             ResetAlarmTypeComboBox();
         }
+
+        private void OnReadOnlyModeChanged(bool isReadOnly)
+        {
+            SetButtonStatus();
+        }
+
+        private void RefreshData() => this.BeginInvoke(async () => await LoadDataListAsync());
 
         private void ResetAlarmTypeComboBox()
         {
@@ -259,11 +262,13 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                         predicate = predicate.And(w => w.Type.Equals(sss2));
                     }
 
-                    if (!TxtFilter.Text.IsNullOrWhiteSpace())
+                    // The text is read here, on the UI thread, as the query runs on a pool thread.
+                    var filterText = TxtFilter.Text;
+                    if (!filterText.IsNullOrWhiteSpace())
                     {
                         // The text filter matches only the stored TitleCN, so typing a localised
                         // title shown in the grid may find nothing.
-                        predicate = predicate.And(w => w.TitleCN.Contains(TxtFilter.Text));
+                        predicate = predicate.And(w => w.TitleCN.Contains(filterText));
                     }
 
                     // The query runs on a pool thread; ConfigureAwait(false) means the finally
@@ -403,7 +408,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     return;
                 }
 
-                var saveFileDialog = new SaveFileDialog();
+                using var saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Title = Resources.AlarmResources.StrSaveFileDialog_Title;
                 saveFileDialog.FileName = string.Format("{0}_{1:yyyyMMddHHmmss}.xlsx", Resources.AlarmResources.StrExport_FileName_AlmHis, DateTime.Now);
                 saveFileDialog.DefaultExt = "xlsx";
@@ -420,7 +425,10 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 BtnSearch.Enabled = false;
                 pbLoading.Visible = true;
                 // where条件
-                Expression<Func<AlarmLogEntity, bool>> predicate = w => w.CreationTime >= dtpStartTime.Value && w.CreationTime <= dtpEndTime.Value;
+                // The controls are read here, on the UI thread, as the query runs on a pool thread.
+                DateTime startTime = dtpStartTime.Value, endTime = dtpEndTime.Value;
+                var filterText = TxtFilter.Text;
+                Expression<Func<AlarmLogEntity, bool>> predicate = w => w.CreationTime >= startTime && w.CreationTime <= endTime;
 
                 var level = Convert.ToInt32(CbbAlarmLevel.SelectedValue);
                 if (level >= 0)
@@ -443,9 +451,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     predicate = predicate.And(w => w.Type.Equals(sType));
                 }
 
-                if (!TxtFilter.Text.IsNullOrWhiteSpace())
+                if (!filterText.IsNullOrWhiteSpace())
                 {
-                    predicate = predicate.And(w => w.TitleCN.Contains(TxtFilter.Text));
+                    predicate = predicate.And(w => w.TitleCN.Contains(filterText));
                 }
 
                 var dicAlarmType = _alarmManager.AlarmType_Value2LocalName;

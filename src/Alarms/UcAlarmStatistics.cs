@@ -54,8 +54,8 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         }
 
         /// <summary>
-        /// This removes the language handler so that the global manager stops holding a reference
-        /// to this disposed control.
+        /// This removes the language handler and the alarm manager's callbacks so that the global
+        /// managers stop holding a reference to this disposed control.
         /// </summary>
         private void UserControl_Disposed(object sender, EventArgs e)
         {
@@ -64,6 +64,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 try
                 {
                     GlobalInternationalizationManager.Language.OnLanguageChanged -= OnLanguageChanged;
+                    _alarmManager.UnsubscribeAlarmEntryUpdated(RefreshData);
+                    _alarmManager.UnsubscribeAlarmEntryDeleted(RefreshData);
+                    _alarmManager.UnsubscribeAlarmEntryImported(RefreshData);
                 }
                 catch
                 {
@@ -174,9 +177,12 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     return;
                 }
                 var predicate = BuildPredicate(startTime, endTime);
+                // The filter text is read on the UI thread, once, as this runs on a pool thread.
+                string filterText = null;
+                this.Invoke(() => filterText = TxtFilter.Text);
                 // The filter checks only TitleCN, so it matches the stored text and not the
                 // localized title shown in the grid.
-                if (!TxtFilter.Text.IsNullOrWhiteSpace()) predicate = predicate.And(w => w.TitleCN.Contains(TxtFilter.Text));
+                if (!filterText.IsNullOrWhiteSpace()) predicate = predicate.And(w => w.TitleCN.Contains(filterText));
 
                 // Rows are requested from 0 to int.MaxValue, so every log in the range is loaded
                 // and grouping is done in memory. The count returned with them is not used.

@@ -84,10 +84,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             _alarmManager = GlobalManager.Instance.GetManager<IAlarmManager>("AlarmManager");
             _alarmManager.AlarmSaving += OnAlarmSaving;
             _alarmManager.AlarmSaved += OnAlarmSaved;
-            _alarmManager.OnReadOnlyModeChanged += (isReadOnly) =>
-            {
-                SetButtonStatus();
-            };
+            _alarmManager.OnReadOnlyModeChanged += OnReadOnlyModeChanged;
             this.VisibleChanged += (s, e) =>
             {
                 SetButtonStatus();
@@ -467,7 +464,6 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                                 // Duplicate key or name within the file aborts the whole import
                                 // before anything is written, and the row is reported 1-based.
-                                // Keys here are not checked to be bytes.
                                 if (list.Where(a => a.Key == alarmEntity.Key || a.Value == alarmEntity.Value).Count() > 0)
                                 {
                                     throw new Exception(string.Format(AlarmResources.StrImportExpMsg_SingleIdLogic1.Replace("\\r\\n", "\r\n"), i + 1, alarmEntity.Key, alarmEntity.Value));
@@ -480,7 +476,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                         {
                             // A .db file is opened as SQLite and its AlarmType rows are taken as
                             // they are, with no duplicate check and their existing ids and times.
-                            IFreeSql freeSql = new FreeSqlBuilder()
+                            using IFreeSql freeSql = new FreeSqlBuilder()
                             .UseConnectionString(DataType.Sqlite, $"Data Source={fileDialog.FileName}")
                             .Build();
                             var dbTypes = freeSql.Select<DictionaryEntity>()?.Where(x => x.Type == "AlarmType");
@@ -488,6 +484,15 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                             {
                                 list.AddRange(dbTypes.ToList());
                             }
+                        }
+
+                        // A key outside 0..255, or one that is not a number, also aborts before
+                        // the Clear, as every later load sorts the keys by their byte value.
+                        int badRow = list.FindIndex(x => !byte.TryParse(x.Key, out _));
+                        if (badRow >= 0)
+                        {
+                            throw new Exception(string.Format(AlarmResources.StrAlarmTypeEdit_CheckErrKey1.Replace("\\r\\n", "\r\n"), list[badRow].Key, byte.MinValue, byte.MaxValue,
+                                string.Format(AlarmResources.StrAlarmTypeEdit_DeleteInfoItem1, badRow + 1)));
                         }
 
                         // An empty source aborts before the Clear, so existing categories survive
@@ -505,7 +510,12 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                             // grid save and delete, alarms that still use the old keys are not
                             // checked.
                             await _dictionaryManager.Clear("AlarmType");
-                            await _dictionaryManager.Add(list);
+                            // A failed add is reported as a failure, without the success message
+                            // and the change event.
+                            if (!await _dictionaryManager.Add(list))
+                            {
+                                throw new Exception(string.Format(AlarmResources.StrAlarmTypeEdit_SaveFailed, ""));
+                            }
                             _alarmManager.DeleteLocalString("AlarmType");
                             CreateAllLocalString(list);
                         }
@@ -701,6 +711,11 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             SetButtonStatus(false);
         }
 
+        private void OnReadOnlyModeChanged(bool isReadOnly)
+        {
+            SetButtonStatus();
+        }
+
         private void OnLanguageChanged(object sender, string e)
         {
             try
@@ -862,6 +877,16 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            // The managers live on, so every handler they hold is removed with the editor.
+            if (disposing)
+            {
+                _userManager.OnUserLoginChanged -= OnUserChange;
+                _userManager.OnUserLogoutChanged -= OnUserChange;
+                _alarmManager.AlarmSaving -= OnAlarmSaving;
+                _alarmManager.AlarmSaved -= OnAlarmSaved;
+                _alarmManager.OnReadOnlyModeChanged -= OnReadOnlyModeChanged;
+                GlobalInternationalizationManager.Language.OnLanguageChanged -= OnLanguageChanged;
             }
             base.Dispose(disposing);
         }

@@ -2,9 +2,9 @@
  * Provides a grid combo-box column whose cells accept typed values that are not in the drop-down
  * list. When a cell starts editing, it makes the grid's editing ComboBox editable with
  * suggest-as-you-type and hooks its Validating event. On validation, text not found among the
- * items is appended to the editor's item list and stored as the current cell's value. The
- * constructor installs this cell type as the column's template, so every cell created for the
- * column behaves this way.
+ * items is appended to the editor's and the column's item lists and stored as the current cell's
+ * value. The constructor installs this cell type as the column's template, so every cell created
+ * for the column behaves this way.
  */
 using System.ComponentModel;
 using System.Windows.Forms;

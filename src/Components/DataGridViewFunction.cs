@@ -56,7 +56,7 @@ namespace Garretor.Dispenser.UI.UserControls.Components
                 DGV.AutoResizeColumns();
 
                 DataGridViewAutoFilterColumnHeaderCell filterCell =
-                    DGV.CurrentCell.OwningColumn.HeaderCell as DataGridViewAutoFilterColumnHeaderCell;
+                    DGV.CurrentCell?.OwningColumn.HeaderCell as DataGridViewAutoFilterColumnHeaderCell;
 
                 string FilterStatus = DataGridViewAutoFilterColumnHeaderCell.GetFilterStatus(DGV);
 

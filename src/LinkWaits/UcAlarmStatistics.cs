@@ -1,11 +1,11 @@
 /*
  * Shows a grid that sums up the alarm log between two picked times, with one row per alarm type,
- * program number and object index. Each load reads the pickers and keyword box on a worker thread,
- * queries every matching log entry newest first, maps the entries to display models, then groups
- * them into statistics. The groups are sorted by count and get their shares and row numbers before
- * one swap into the bound list on the UI thread. The search button, the initial load and the
- * manager's update, delete and import notifications all go through the same load path. Row colours
- * are set at paint time from the severity text written during mapping.
+ * program number and object index. Each load reads the pickers on a worker thread and the keyword
+ * box on the UI thread, queries every matching log entry newest first, maps the entries to display
+ * models, then groups them into statistics. The groups are sorted by count and get their shares and
+ * row numbers before one swap into the bound list on the UI thread. The search button, the initial
+ * load and the manager's update, delete and import notifications all go through the same load path.
+ * Row colours are set at paint time from the severity text written during mapping.
  */
 using Garretor.Dispenser.Alarms;
 using Garretor.Dispenser.Entities.Alarms;
@@ -123,10 +123,12 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
 
             // Notifications are marshalled with BeginInvoke so that each reload starts on the UI
             // thread.
-            _alarmManager.SubscribeAlarmEntryUpdated(async () => { this.BeginInvoke(async () => await LoadDataListAsync()); });
-            _alarmManager.SubscribeAlarmEntryDeleted(async () => { this.BeginInvoke(async () => await LoadDataListAsync()); });
-            _alarmManager.SubscribeAlarmEntryImported(async () => { this.BeginInvoke(async () => await LoadDataListAsync()); });
+            _alarmManager.SubscribeAlarmEntryUpdated(RefreshData);
+            _alarmManager.SubscribeAlarmEntryDeleted(RefreshData);
+            _alarmManager.SubscribeAlarmEntryImported(RefreshData);
         }
+
+        private void RefreshData() => this.BeginInvoke(async () => await LoadDataListAsync());
 
         private async void BtnSearch_Click(object sender, EventArgs e)
         {
@@ -190,7 +192,10 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
                 // 查询过滤条件
                 var predicate = BuildPredicate(startTime, endTime);
                 // 添加查询模糊匹配关键字"
-                if (!string.IsNullOrWhiteSpace(this.TxtFilter.Text)) predicate = predicate.And(w => w.TitleCN.Contains(this.TxtFilter.Text) || w.TitleEN.Contains(this.TxtFilter.Text));
+                // The keyword is read on the UI thread, once, as this runs on a pool thread.
+                string keyword = null;
+                this.Invoke(() => keyword = this.TxtFilter.Text);
+                if (!string.IsNullOrWhiteSpace(keyword)) predicate = predicate.And(w => w.TitleCN.Contains(keyword) || w.TitleEN.Contains(keyword));
 
                 #endregion
 
@@ -348,6 +353,13 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The alarm manager lives on, so its callbacks to this control are removed.
+            if (disposing && _alarmManager != null)
+            {
+                _alarmManager.UnsubscribeAlarmEntryUpdated(RefreshData);
+                _alarmManager.UnsubscribeAlarmEntryDeleted(RefreshData);
+                _alarmManager.UnsubscribeAlarmEntryImported(RefreshData);
             }
             base.Dispose(disposing);
         }

@@ -27,6 +27,12 @@ namespace FreeSql
             return new SqliteSelect<T>(_connectionString);
         }
 
+        public void Dispose()
+        {
+            // Closed connections stay open in the pool; clearing it releases the file.
+            SqliteConnection.ClearPool(new SqliteConnection(_connectionString));
+        }
+
         private sealed class SqliteSelect<T> : ISelect<T> where T : class
         {
             private readonly string _connectionString;

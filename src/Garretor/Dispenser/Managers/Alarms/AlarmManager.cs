@@ -221,11 +221,25 @@ namespace Garretor.Dispenser.Managers.Alarms
 
         public void SubscribeAlarmEntryImported(Action callback) => Subscribe(_importedCallbacks, callback);
 
+        public void UnsubscribeAlarmEntryUpdated(Action callback) => Unsubscribe(_updatedCallbacks, callback);
+
+        public void UnsubscribeAlarmEntryDeleted(Action callback) => Unsubscribe(_deletedCallbacks, callback);
+
+        public void UnsubscribeAlarmEntryImported(Action callback) => Unsubscribe(_importedCallbacks, callback);
+
         private static void Subscribe(List<Action> callbacks, Action callback)
         {
             lock (callbacks)
             {
                 callbacks.Add(callback);
+            }
+        }
+
+        private static void Unsubscribe(List<Action> callbacks, Action callback)
+        {
+            lock (callbacks)
+            {
+                callbacks.Remove(callback);
             }
         }
 

@@ -59,5 +59,11 @@ namespace Garretor.Dispenser.Managers.Alarms
         void SubscribeAlarmEntryUpdated(Action callback);
         void SubscribeAlarmEntryDeleted(Action callback);
         void SubscribeAlarmEntryImported(Action callback);
+        /// <summary>
+        /// 取消订阅，控件释放时调用
+        /// </summary>
+        void UnsubscribeAlarmEntryUpdated(Action callback);
+        void UnsubscribeAlarmEntryDeleted(Action callback);
+        void UnsubscribeAlarmEntryImported(Action callback);
     }
 }
