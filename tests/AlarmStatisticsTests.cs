@@ -181,6 +181,8 @@ namespace Garretor.Dispenser.Alarms.Tests
                 Ui.WaitUntil(() => grid.Rows.Count == 1);
                 var row = Ui.Run(() => (LinkWaits.AlarmLogStatistics)grid.Rows[0].DataBoundItem);
                 Assert.Equal((AlmType.Device, 2, 1f, TimeSpan.FromMinutes(1)), (row.Type, row.Count, row.Ratio, row.Cost));
+                // It subscribes after its first load.
+                Ui.WaitUntil(() => env.Callbacks() == 3);
             }
             finally
             {
