@@ -4,6 +4,7 @@ using Garretor.Dispenser.Enums;
 using Garretor.Dispenser.UI.Forms.Alarms;
 using Garretor.Internationalization;
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
@@ -28,15 +29,19 @@ namespace Garretor.Dispenser.Alarms.Tests
         private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         /// <summary>
-        /// Opens the statistics window the way the history's StatisticsButton does.
+        /// Opens the statistics window the way the history's StatisticsButton does; the last item
+        /// tells when its first load has put its rows into the grid's list.
         /// </summary>
-        private static (FrmAlarmStatistics, DataGridView) OpenStatistics(DateTime start, DateTime end)
+        private static (FrmAlarmStatistics, DataGridView, Func<bool>) OpenStatistics(DateTime start, DateTime end)
         {
             return Ui.Run(() =>
             {
                 var form = new FrmAlarmStatistics { StartTime = start, EndTime = end, SeriousAlarmColor = Color.Blue, SecondaryAlarmColor = Color.Green };
                 form.Show();
-                return (form, Find<DataGridView>(form, "DgvMain"));
+                var grid = Find<DataGridView>(form, "DgvMain");
+                var resets = 0;
+                ((IBindingList)grid.DataSource).ListChanged += (s, e) => resets++;
+                return (form, grid, (Func<bool>)(() => resets > 0));
             });
         }
 
@@ -59,7 +64,7 @@ namespace Garretor.Dispenser.Alarms.Tests
             Log(env, a, t.AddMinutes(5));
             Log(env, a, t.AddMinutes(10), TimeSpan.FromSeconds(150));
 
-            var (form, grid) = OpenStatistics(now.AddDays(-1), now);
+            var (form, grid, _) = OpenStatistics(now.AddDays(-1), now);
             try
             {
                 Ui.WaitUntil(() => grid.Rows.Count == 3);
@@ -100,12 +105,13 @@ namespace Garretor.Dispenser.Alarms.Tests
             var a = env.AddAlarm(1, 10, 2);
             var end = DateTime.Now;
             Log(env, a, end.AddDays(-20));
-            var (form, grid) = OpenStatistics(end.AddDays(-1), end);
+            var (form, grid, loaded) = OpenStatistics(end.AddDays(-1), end);
             try
             {
                 var start = Ui.Run(() => Find<DateTimePicker>(form, "dtpStartTime"));
                 var search = Ui.Run(() => Find<Button>(form, "BtnSearch"));
-                Ui.WaitUntil(() => search.Enabled && grid.Rows.Count == 0);
+                // The first load reads the pickers, so they are changed only once it is done.
+                Ui.WaitUntil(() => loaded() && search.Enabled && grid.Rows.Count == 0);
 
                 foreach (var from in new[] { end.AddDays(-31).AddMinutes(-1), end.AddMinutes(1) })
                 {
