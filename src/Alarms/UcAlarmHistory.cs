@@ -242,12 +242,12 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     var level = Convert.ToInt32(CbbAlarmLevel.SelectedValue);
                     if (level >= 0)
                     {
-                        var dd = Convert.ToByte(CbbAlarmLevel.SelectedValue);
-                        predicate = predicate.And(w => w.ALCD == dd);
+                        var alarmLevel = Convert.ToByte(CbbAlarmLevel.SelectedValue);
+                        predicate = predicate.And(w => w.ALCD == alarmLevel);
                     }
 
-                    var nn = Convert.ToInt32(CbbAlarmStatus.SelectedValue);
-                    if (nn >= 0)
+                    var statusValue = Convert.ToInt32(CbbAlarmStatus.SelectedValue);
+                    if (statusValue >= 0)
                     {
                         // The selected value is an int, so this cast unboxes to the enum only
                         // because AlarmStatus uses int as its underlying type.
@@ -255,11 +255,11 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                         predicate = predicate.And(w => w.Status.Equals(status));
                     }
 
-                    var sss = Convert.ToInt32(CbbAlarmType.SelectedValue);
-                    if (sss >= 0)
+                    var typeValue = Convert.ToInt32(CbbAlarmType.SelectedValue);
+                    if (typeValue >= 0)
                     {
-                        var sss2 = Convert.ToByte(CbbAlarmType.SelectedValue);
-                        predicate = predicate.And(w => w.Type.Equals(sss2));
+                        var alarmType = Convert.ToByte(CbbAlarmType.SelectedValue);
+                        predicate = predicate.And(w => w.Type.Equals(alarmType));
                     }
 
                     // The text is read here, on the UI thread, as the query runs on a pool thread.
@@ -371,8 +371,8 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             // exactly one day and passes without a prompt.
             if ((dtpEndTime.Value - dtpStartTime.Value).TotalDays > 1)
             {
-                var rest = this.ShowMsg(Resources.AlarmResources.StrAlarmHis_QueryTooLong, Resources.AlarmResources.StrAlarmEdit_ErrorTips, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (rest != DialogResult.Yes)
+                var result = this.ShowMsg(Resources.AlarmResources.StrAlarmHis_QueryTooLong, Resources.AlarmResources.StrAlarmEdit_ErrorTips, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (result != DialogResult.Yes)
                 {
                     return;
                 }
@@ -433,22 +433,22 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 var level = Convert.ToInt32(CbbAlarmLevel.SelectedValue);
                 if (level >= 0)
                 {
-                    byte levelV = Convert.ToByte(CbbAlarmLevel.SelectedValue);
-                    predicate = predicate.And(w => w.ALCD == levelV);
+                    var alarmLevel = Convert.ToByte(CbbAlarmLevel.SelectedValue);
+                    predicate = predicate.And(w => w.ALCD == alarmLevel);
                 }
 
-                var nn = Convert.ToInt32(CbbAlarmStatus.SelectedValue);
-                if (nn >= 0)
+                var statusValue = Convert.ToInt32(CbbAlarmStatus.SelectedValue);
+                if (statusValue >= 0)
                 {
                     AlarmStatus status = (AlarmStatus)CbbAlarmStatus.SelectedValue;
                     predicate = predicate.And(w => w.Status.Equals(status));
                 }
 
-                var sTypeV = Convert.ToInt32(CbbAlarmType.SelectedValue);
-                if (sTypeV >= 0)
+                var typeValue = Convert.ToInt32(CbbAlarmType.SelectedValue);
+                if (typeValue >= 0)
                 {
-                    var sType = Convert.ToByte(CbbAlarmType.SelectedValue);
-                    predicate = predicate.And(w => w.Type.Equals(sType));
+                    var alarmType = Convert.ToByte(CbbAlarmType.SelectedValue);
+                    predicate = predicate.And(w => w.Type.Equals(alarmType));
                 }
 
                 if (!filterText.IsNullOrWhiteSpace())
