@@ -199,7 +199,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             {
                 new KeyValuePair<string, int>(string.Empty, -1)
             };
-            _alarmManager.AlarmType_KeyValuePairList.ForEach(x => typeList.Add(new KeyValuePair<string, int>(x.Key, (int)x.Value)));
+            _alarmManager.AlarmType_KeyValuePairList.ForEach(x => typeList.Add(new KeyValuePair<string, int>(x.Key, x.Value)));
             CbbAlarmType.DataSource = typeList;
         }
 
@@ -306,11 +306,10 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             {
                 // Paging comes from the shared page model, so callers that start a new search must
                 // reset PageIndex to 1 first, as the search button does.
-                var listAndCount = await ((ISQLiteManager<AlarmLogEntity>)_alarmManager).GetListAndCountAsync(predicate,
+                var listAndCount = await _alarmManager.GetListAndCountAsync(predicate,
                     o => o.OrderByDescending(r => r.CreationTime), _pageModel.PageIndex, _pageModel.PageSize);
                 List<AlarmLogEntity> dataList = listAndCount.Item1;
-                long dataTotalCount = listAndCount.Item2;
-                _pageModel.DataTotalCount = dataTotalCount;
+                _pageModel.DataTotalCount = listAndCount.Item2;
                 // The rows are sorted again newest first after loading; a null CreationTime in the
                 // list would throw here and the page would be left unchanged.
                 dataList.Sort((a, b) => b.CreationTime.Value.CompareTo(a.CreationTime));
@@ -462,10 +461,9 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 // as a faulted task in the continuation, not in the catch block of this method.
                 Task.Run(async () =>
                  {
-                     var listAndCount = await ((ISQLiteManager<AlarmLogEntity>)_alarmManager).GetListAndCountAsync(predicate,
+                     var listAndCount = await _alarmManager.GetListAndCountAsync(predicate,
                           o => o.OrderByDescending(r => r.CreationTime), 0, 65535);
                      List<AlarmLogEntity> dataList = listAndCount.Item1;
-                     long dataTotalCount = listAndCount.Item2;
 
                      List<AlarmLogModel> tmpList = dataList.Select((m, i) => new AlarmLogModel
                      {
@@ -612,12 +610,11 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                     if (alarmModel != null)
                     {
                         var curRow = DgvMain.Rows[e.RowIndex];
-                        var level = (AlarmLogModel?)DgvMain.Rows[e.RowIndex].DataBoundItem;
 
                         // The level is compared as the localised display text, so the colour
                         // depends on the resource culture used when the rows were built matching
                         // the current one.
-                        if (!string.IsNullOrEmpty(level.Level) && level.Level == Resources.AlarmResources.StrAlarmLevel_High)
+                        if (!string.IsNullOrEmpty(alarmModel.Level) && alarmModel.Level == Resources.AlarmResources.StrAlarmLevel_High)
                         {
                             curRow.DefaultCellStyle.ForeColor = SeriousAlarmColor;
                         }
@@ -689,7 +686,6 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 await _alarmManager.AlarmRepository.GetListAsync<AlarmEntity>(x => !string.IsNullOrEmpty(x.Category), 1, 1).ContinueWith(x =>
                  {
                      var result = x.Result;
-                     var entities = result.Item1;
                      var total = result.Item2;
                      if (total > 0)
                      {
@@ -943,7 +939,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             }
             catch (Exception ex)
             {
-                var errMsg = ("报警管理在用户登录异常！ " + ex.Message) + (Environment.NewLine + ex.StackTrace);
+                var errMsg = "报警管理在用户登录异常！ " + ex.Message + Environment.NewLine + ex.StackTrace;
                 System.Diagnostics.Debug.WriteLine(errMsg);// 向输出(Output)窗口输出报错信息
                 _logger.LogError(errMsg);
             }
