@@ -44,9 +44,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         private List<DictionaryEntity> listDbResult = new List<DictionaryEntity>();
         private List<DictionaryEntityEx> listResult = new List<DictionaryEntityEx>();
 
-        private BindingSource bindingSource = new BindingSource()
-        {
-        };
+        private BindingSource bindingSource = new BindingSource();
 
         private const int EM_SETCUEBANNER = 0x1501;
 
@@ -151,28 +149,28 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                         for (int i = 0; i < listDbResult.Count; i++)
                         {
-                            var tmp = listDbResult[i];
-                            DictionaryEntityEx tmp2 = new DictionaryEntityEx();
-                            tmp.CopyByName(tmp2);
+                            var entity = listDbResult[i];
+                            DictionaryEntityEx row = new DictionaryEntityEx();
+                            entity.CopyByName(row);
                             // The name shown is the localized text for "AlarmType" + key, and the
                             // stored Value is passed as the fallback. Renames therefore have to
                             // refresh the local strings too, or the old name keeps showing.
-                            tmp2.Value = _alarmManager.GetLocalString("AlarmType", "AlarmType" + tmp2.Key, tmp2.Value);
+                            row.Value = _alarmManager.GetLocalString("AlarmType", "AlarmType" + row.Key, row.Value);
 
                             // The filter is a case-sensitive, culture-sensitive substring match on
                             // the localized name, not on the key. SN numbers only the rows that
                             // pass, so SN is a display position, not an identity.
                             if (string.IsNullOrEmpty(txtSearch.Text))
                             {
-                                tmp2.SN = rows.Count + 1;
-                                rows.Add(tmp2);
+                                row.SN = rows.Count + 1;
+                                rows.Add(row);
                             }
                             else
                             {
-                                if (tmp2.Value.IndexOf(txtSearch.Text) != -1)
+                                if (row.Value.IndexOf(txtSearch.Text) != -1)
                                 {
-                                    tmp2.SN = rows.Count + 1;
-                                    rows.Add(tmp2);
+                                    row.SN = rows.Count + 1;
+                                    rows.Add(row);
                                 }
                             }
                         }
@@ -631,13 +629,11 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                             if (dvData.SelectedCells.Count > 0)
                             {
                                 int idx = dvData.SelectedCells[0].RowIndex;
-                                // Cells 1 to 3 are SN, Key and Value, following the column order
-                                // colId, colSN, colKey, colValue. Reordering the columns changes
-                                // what is read. A null cell value, such as a new blank row, throws
-                                // here and is only logged.
-                                string sn = dvData.Rows[idx].Cells[1].Value.ToString();
-                                string key = dvData.Rows[idx].Cells[2].Value.ToString();
-                                string val = dvData.Rows[idx].Cells[3].Value.ToString();
+                                // A null cell value, such as a new blank row, throws here and is
+                                // only logged.
+                                string sn = dvData.Rows[idx].Cells[colSN.Index].Value.ToString();
+                                string key = dvData.Rows[idx].Cells[colKey.Index].Value.ToString();
+                                string val = dvData.Rows[idx].Cells[colValue.Index].Value.ToString();
 
                                 var strTip = string.Join("\r\n", new string[]
                                 {
@@ -840,8 +836,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         internal static bool GetEditAuthorityByRole(RoleType role)
         {
             bool isUsable = false;
-            RoleType roleType = role;
-            switch (roleType)
+            switch (role)
             {
                 case RoleType.RegionAdministrator:
                 case RoleType.CityAdministrator:
