@@ -56,10 +56,10 @@ namespace Garretor.Dispenser.UI.UserControls.Components
                 // while "Pump" matches and falls through unchanged.
                 if (comboBox.Items.IndexOf(obj) == -1)
                 {
-                    DataGridViewComboBoxColumn ComboBox =
-                        ((DataGridViewComboBoxColumn)dataGridView.Columns[dataGridView.CurrentCell.ColumnIndex]);
+                    DataGridViewComboBoxColumn comboBoxColumn =
+                        (DataGridViewComboBoxColumn)dataGridView.Columns[dataGridView.CurrentCell.ColumnIndex];
                     comboBox.Items.Add(obj);
-                    ComboBox.Items.Add(obj);
+                    comboBoxColumn.Items.Add(obj);
                     dataGridView.CurrentCell.Value = obj;
                 }
             }

@@ -55,9 +55,6 @@ namespace Garretor.Dispenser.UI.UserControls.Components
 
                 DGV.AutoResizeColumns();
 
-                DataGridViewAutoFilterColumnHeaderCell filterCell =
-                    DGV.CurrentCell?.OwningColumn.HeaderCell as DataGridViewAutoFilterColumnHeaderCell;
-
                 string FilterStatus = DataGridViewAutoFilterColumnHeaderCell.GetFilterStatus(DGV);
 
                 // An empty filter status means the total RowCount is returned instead.
