@@ -186,7 +186,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                 // Rows are requested from 0 to int.MaxValue, so every log in the range is loaded
                 // and grouping is done in memory. The count returned with them is not used.
-                var (dataList, dataTotalCount) = await _alarmManager.GetListAndCountAsync(predicate, o => o.OrderByDescending(r => r.CreationTime), 0, int.MaxValue).ConfigureAwait(false);
+                var (dataList, _) = await _alarmManager.GetListAndCountAsync(predicate, o => o.OrderByDescending(r => r.CreationTime), 0, int.MaxValue).ConfigureAwait(false);
 
                 var logList = BuildAlarmLogList(dataList);
                 var source = BuildAlarmLogStatistics(logList);

@@ -191,7 +191,7 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
                 }
                 // 查询过滤条件
                 var predicate = BuildPredicate(startTime, endTime);
-                // 添加查询模糊匹配关键字"
+                // 添加查询模糊匹配关键字
                 // The keyword is read on the UI thread, once, as this runs on a pool thread.
                 string keyword = null;
                 this.Invoke(() => keyword = this.TxtFilter.Text);
@@ -204,7 +204,7 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
                 // A page size of int.MaxValue returns every match in one page. The newest-first
                 // order decides which record supplies each group's title, level and status later
                 // on.
-                var (dataList, dataTotalCount) = await _alarmManager.GetListAndCountAsync(predicate, o => o.OrderByDescending(r => r.CreationTime), pageIndex: 0, pageSize: int.MaxValue).ConfigureAwait(false);
+                var (dataList, _) = await _alarmManager.GetListAndCountAsync(predicate, o => o.OrderByDescending(r => r.CreationTime), pageIndex: 0, pageSize: int.MaxValue).ConfigureAwait(false);
                 var logList = BuildAlarmLogList(dataList);
                 var source = BuildAlarmLogStatistics(logList);
                 var totalCount = source.Sum(q => q.Count);
@@ -255,7 +255,7 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
                 {
                     RowNum = i,
                     PorgramNum = m.PorgramNum,
-                    Type = types.First(q => q.Value == (int)m.Type).Key,
+                    Type = types.First(q => q.Value == m.Type).Key,
                     SubIndex = m.SubIndex,
                     AlarmId = m.AlarmId,
                     Level = m.ALCD == 1 ? "严重" : "次要",
