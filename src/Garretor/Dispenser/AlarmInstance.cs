@@ -19,7 +19,7 @@ namespace Garretor.Dispenser
         {
             _frmAlarmRealtime = new FrmAlarmRealtime();
              _alarmManager = GlobalManager.Instance.GetManager<IAlarmManager>(nameof(EManagerType.AlarmManager));
-            ///注册报警事件
+            // 注册报警事件
             _alarmManager.AlarmsIn += _alarmManager_AlarmsIn;
 
         }
