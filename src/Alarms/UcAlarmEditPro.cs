@@ -87,7 +87,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         }
 
         /// <summary>
-        /// UserControlが破棄される際に购読を解除析します
+        /// UserControlが破棄される際に購読を解除します
         /// </summary>
         private void UserControl_Disposed(object sender, EventArgs e)
         {
@@ -100,12 +100,12 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
             }
             catch( Exception )
             {
-                // 購読解除失敗は無視析します
+                // 購読解除失敗は無視します
             }
         }
 
         /// <summary>
-        /// 言語变更時の处理
+        /// 言語変更時の処理
         /// </summary>
         private void OnLanguageChanged(object sender, string e)
         {
@@ -146,7 +146,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
 
         //====================================================================
-        //-- プロパティ析
+        //-- プロパティ
         //====================================================================
         /// <summary>
         /// ReadOnlyモード用プロパティ
@@ -155,7 +155,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
         public bool IsReadOnlyMode => _alarmManager.IsReadOnlyMode;
         
         //====================================================================
-        //-- 機能メソッド析
+        //-- 機能メソッド
         //====================================================================
         /// <summary>
         /// バックエンドのストア機能をReadOnlyモードにする
