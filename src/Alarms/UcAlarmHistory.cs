@@ -315,7 +315,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 dataList.Sort((a, b) => b.CreationTime.Value.CompareTo(a.CreationTime));
 
                 var types = _alarmManager.AlarmType_KeyValuePairList;
-                List<AlarmLogModel> tmpList = dataList.Select((m, i) => new AlarmLogModel
+                List<AlarmLogModel> logList = dataList.Select((m, i) => new AlarmLogModel
                 {
                     RowNum = _pageModel.PreviousCount + i,//行号
                     PorgramNum = m.PorgramNum,
@@ -339,7 +339,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 DgvMain.BeginInvoke(() =>
                 {
                     _dataList.Clear();
-                    _dataList.InsertRange(0, tmpList);
+                    _dataList.InsertRange(0, logList);
                     DgvMain.Refresh();
                 });
 
@@ -465,7 +465,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                           o => o.OrderByDescending(r => r.CreationTime), 0, 65535);
                      List<AlarmLogEntity> dataList = listAndCount.Item1;
 
-                     List<AlarmLogModel> tmpList = dataList.Select((m, i) => new AlarmLogModel
+                     List<AlarmLogModel> logList = dataList.Select((m, i) => new AlarmLogModel
                      {
                          RowNum = 1 + i,//行号
                          PorgramNum = m.PorgramNum,
@@ -484,7 +484,7 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
 
                      // The dictionary keys pick which model properties become columns and give
                      // each its header; properties not listed are left out of the file.
-                     ImportExportHelper.ExportToExcelByStream(tmpList, new Dictionary<int, string>
+                     ImportExportHelper.ExportToExcelByStream(logList, new Dictionary<int, string>
                      {
                          { 0,  Resources.AlarmResources.StrAlarmHis_ExportCol0},
                          { 3,  Resources.AlarmResources.StrAlarmHis_ExportCol3},

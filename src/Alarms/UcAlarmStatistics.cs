@@ -245,13 +245,13 @@ namespace Garretor.Dispenser.UI.UserControls.Alarms
                 }).ToList();
         }
 
-        private List<AlarmLogStatistics> BuildAlarmLogStatistics(List<AlarmLogModel> tmpList)
+        private List<AlarmLogStatistics> BuildAlarmLogStatistics(List<AlarmLogModel> logList)
         {
             var types = _alarmManager.AlarmType_Value2LocalName;
             // Groups share a row when Type, PorgramNum and SubIndex all match; AlarmId, Level,
             // Title, Describe and Status are taken from the first log of the group, which after
             // the descending sort is the newest one.
-            return tmpList.GroupBy(q => new { q.Type, q.PorgramNum, q.SubIndex }).Select((group, i) =>
+            return logList.GroupBy(q => new { q.Type, q.PorgramNum, q.SubIndex }).Select((group, i) =>
             {
                 var first = group.First();
                 return new AlarmLogStatistics()

@@ -270,14 +270,14 @@ namespace Garretor.Dispenser.UI.UserControls.LinkWaits
             }).ToList();
         }
 
-        List<AlarmLogStatistics> BuildAlarmLogStatistics(List<AlarmLogModel> tmpList)
+        List<AlarmLogStatistics> BuildAlarmLogStatistics(List<AlarmLogModel> logList)
         {
             IList<KeyValuePair<string, byte>> types = EnumExtension.ToNumDescList<AlmType, byte>();
             // GroupBy keeps source order inside a group, so first is the newest entry of the
             // group. Cost adds up durations and counts a null Cost as zero: 00:01:00, null and
             // 00:02:30 give 00:03:30. Type turns the description back into the enum through the
             // same pairs, which only works if every description is unique.
-            return tmpList
+            return logList
                 .GroupBy(q => (q.Type, q.PorgramNum, q.SubIndex))
                 .Select((group, i) =>
                 {
