@@ -3,7 +3,6 @@ using Garretor.Dispenser.DataExchange;
 using Garretor.Dispenser.Enums;
 using Garretor.Dispenser.Managers;
 using Garretor.Dispenser.Managers.Alarms;
-using Garretor.Dispenser.Managers.SQLiteManagers;
 using Garretor.Dispenser.Entities.Alarms;
 using Garretor.Dispenser.UI.UserControls.Pages;
 using Garretor.Extensions.Windows.Forms;
